@@ -93,6 +93,7 @@ public class UIControl : MonoBehaviour
 								m_Camera_1.enabled = true;
 								m_Camera_2.enabled = false;
 								m_Camera_3.enabled = false;
+								PlayerPrefs.SetInt("Camera", 1);
 				}
 				/// <summary>
 				/// Cycles 1 → 2 → 3 → 1 and stores the new mode so the next Update applies it. If

@@ -135,6 +135,16 @@ public class ScriptTests
 	}
 
 	[Fact]
+	public void CameraResetLasts()
+	{
+		ui.Camera_Change();
+		ui.Camera_Change();
+		ui.Camera_Reset();
+		Frames(3);
+		Assert.Equal(1, Mode());
+	}
+
+	[Fact]
 	public void ViewpointsCycleOverTheTwoPivots()
 	{
 		Transform com = GameObject.FindGameObjectWithTag("Com").transform;
