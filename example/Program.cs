@@ -44,13 +44,12 @@ public static class Program
 
 	static bool Run(string[] words)
 	{
-		float x = 0, y = 0;
 		if (words.Length == 0)
 			return false;
 		if (words[0] == "touch")
 		{
 			if (words.Length != 4 || !Enum.TryParse(words[1], true, out TouchPhase phase) || !Enum.IsDefined(phase)
-				|| !float.TryParse(words[2], CultureInfo.InvariantCulture, out x) || !float.TryParse(words[3], CultureInfo.InvariantCulture, out y))
+				|| !float.TryParse(words[2], CultureInfo.InvariantCulture, out float x) || !float.TryParse(words[3], CultureInfo.InvariantCulture, out float y))
 				return false;
 			Input.touches = new[] { new Touch { fingerId = 0, phase = phase, position = new Vector2(x, y) } };
 			Player.Frame(FrameTime);
