@@ -12,7 +12,6 @@ public static class Program
 	public static void BuildScene()
 	{
 		Player.NewScene();
-		Screen.height = 1080;
 		new GameObject("Direksiyon").AddComponent<Direksiyon>().direksiyonTexture = new Texture2D();
 		new GameObject("Car", "Car").AddComponent<CarControl>();
 		Transform com = new GameObject("Com", "Com").transform;
@@ -66,10 +65,11 @@ public static class Program
 		// A button: a public method of UIControl or cameraControl, with true or false where it takes one.
 		var flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly;
 		MethodInfo button = typeof(UIControl).GetMethod(words[0], flags) ?? typeof(cameraControl).GetMethod(words[0], flags);
-		if (button == null || words.Length != button.GetParameters().Length + 1 || (words.Length == 2 && !bool.TryParse(words[1], out bool pressed)))
+		object[] pressed = words.Length == 2 && bool.TryParse(words[1], out bool value) ? new object[] { value } : null;
+		if (button == null || words.Length != button.GetParameters().Length + 1 || (words.Length == 2 && pressed == null))
 			return false;
 		object script = GameObject.Find(button.DeclaringType == typeof(UIControl) ? "UI" : "Camera Control").GetComponent(button.DeclaringType);
-		button.Invoke(script, words.Length == 2 ? new object[] { bool.Parse(words[1]) } : null);
+		button.Invoke(script, pressed);
 		Player.Frame(FrameTime);
 		return true;
 	}
