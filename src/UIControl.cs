@@ -10,6 +10,7 @@ public class UIControl : MonoBehaviour
 				CamSmoothFollow_2 m_Camera_2;
 				CamSmoothFollow_3 m_Camera_3;
 				bool isGear;
+				bool isReverse;
 				/// <summary>
 				/// Runs every frame: looks up the car, wheel and camera again, then applies the
 				/// stored camera mode and the gear and steering inputs.
@@ -43,9 +44,11 @@ public class UIControl : MonoBehaviour
 															m_Camera_3.enabled = true;
 												}
 								}
-								// The gear toggle sets gearInput every frame: toggled on gives -1,
-								// off gives 1.
-								if (isGear)
+								if (!m_CarControl)
+												return;
+								// The gear toggle sets gearInput every frame: toggled on, or reverse
+								// held, gives -1, else 1.
+								if (isGear || isReverse)
 												m_CarControl.gearInput = -1;
 								else
 												m_CarControl.gearInput = 1;
@@ -55,6 +58,8 @@ public class UIControl : MonoBehaviour
 				public void Car_Gas(bool getValue)
 				{
 
+								if (!m_CarControl)
+												return;
 								if (getValue)
 								{
 												m_CarControl.gearInput = 1;
@@ -67,6 +72,8 @@ public class UIControl : MonoBehaviour
 				public void Car_Brake(bool getValue)
 				{
 
+								if (!m_CarControl)
+												return;
 								if (getValue)
 												m_CarControl.brakeInput = 1;
 								else
@@ -75,6 +82,9 @@ public class UIControl : MonoBehaviour
 				public void Car_Reverse(bool getValue)
 				{
 
+								isReverse = getValue;
+								if (!m_CarControl)
+												return;
 								if (getValue)
 								{
 												m_CarControl.gearInput = -1;

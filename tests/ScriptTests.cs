@@ -98,6 +98,7 @@ public class ScriptTests
 	{
 		ui.Car_Reverse(true);
 		ui.Car_Brake(true);
+		Frames(1);
 		Assert.Equal((1f, 1f, -1f), (car.motorInput, car.brakeInput, car.gearInput));
 		ui.Car_Reverse(false);
 		ui.Car_Brake(false);
@@ -117,6 +118,11 @@ public class ScriptTests
 		ui.Car_Gear();
 		Frames(1);
 		Assert.Equal(1, car.gearInput);
+		// No car yet: the gear and the pedals wait for it.
+		Program.BuildScene();
+		GameObject.Find("Car").tag = "Untagged";
+		Frames(1);
+		GameObject.Find("UI").GetComponent<UIControl>().Car_Gas(true);
 	}
 
 	[Fact]
