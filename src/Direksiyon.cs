@@ -137,11 +137,10 @@ public class Direksiyon : MonoBehaviour
 								// The rotation is negated, so a clockwise drag (negative angle)
 								// turns the texture clockwise on screen.
 								GUIUtility.RotateAroundPivot(-direksiyonEgim, direksiyonKonum.center + deltaPivot);
-								float m=0.47f;
 
 								Color m_Color = GUI.color;
 				
-								m_Color.a=m;
+								m_Color.a=0.47f;
 				
 								GUI.color = m_Color;
 								GUI.DrawTexture(direksiyonKonum, direksiyonTexture);
