@@ -112,23 +112,21 @@ public class UIControl : MonoBehaviour
 				public void Camera_Change()
 				{
 
-								bool m_Camera=true;
-
-								if (m_Camera_1.enabled==m_Camera)
+								if (m_Camera_1.enabled)
 								{
 												m_Camera_1.enabled = false;
 												m_Camera_2.enabled = true;
 												m_Camera_3.enabled = false;
 												PlayerPrefs.SetInt("Camera", 2);
 								}
-								else if (m_Camera_2.enabled == m_Camera)
+								else if (m_Camera_2.enabled)
 								{
 												m_Camera_1.enabled = false;
 												m_Camera_2.enabled = false;
 												m_Camera_3.enabled = true;
 												PlayerPrefs.SetInt("Camera", 3);
 								}
-								else if (m_Camera_3.enabled == m_Camera)
+								else if (m_Camera_3.enabled)
 								{
 												m_Camera_1.enabled = true;
 												m_Camera_2.enabled = false;
