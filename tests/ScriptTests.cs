@@ -1,5 +1,5 @@
-// The jobs of ../shared/JOBS.md, through the scripts in the example's scene, run frame by frame. One
-// class, as the stand-in's engine is static.
+// What the scripts do, run frame by frame through the example's scene. One class, as the stand-in's
+// engine is static.
 using System;
 using UnityEngine;
 using Xunit;
